@@ -20,7 +20,7 @@ namespace Cyderio.AD.Banner
         /// <summary>
         /// Invoked from Java by method name, so renaming this method silently stops the callback.
         /// </summary>
-        void AdNotFound()
+        void adNotFound()
         {
             Debug.Log("AdNotFound");
             if (listener != null) {
@@ -28,7 +28,7 @@ namespace Cyderio.AD.Banner
             }
         }
 
-        void OnBannerReceive()
+        void onBannerReceive()
         {
             Debug.Log("OnBannerReceive");
             if (listener != null) {
