@@ -66,6 +66,7 @@ public class CyderioOfferwallSample : MonoBehaviour {
 		if(offerwallPlugin != null){
 			offerwallPlugin.setOrientationPortrait(true);
 			offerwallPlugin.setOfferwallType(0);
+			offerwallPlugin.setContactPositionTop(false);
 			offerwallPlugin.setOfferwallFullScreen(true);
 			offerwallPlugin.startOfferwall();
 		}
@@ -76,6 +77,7 @@ public class CyderioOfferwallSample : MonoBehaviour {
 		if(offerwallPlugin != null){
 			offerwallPlugin.setOrientationPortrait(false);
 			offerwallPlugin.setOfferwallType(0);
+			offerwallPlugin.setContactPositionTop(false);
 			offerwallPlugin.setOfferwallFullScreen(true);
 			offerwallPlugin.startOfferwall();
 		}
@@ -86,6 +88,7 @@ public class CyderioOfferwallSample : MonoBehaviour {
 		if(offerwallPlugin != null){
 			offerwallPlugin.setOrientationPortrait(true);
 			offerwallPlugin.setOfferwallType(1);
+			offerwallPlugin.setContactPositionTop(false);
 			offerwallPlugin.setOfferwallFullScreen(true);
 			offerwallPlugin.startOfferwall();
 		}
@@ -96,6 +99,7 @@ public class CyderioOfferwallSample : MonoBehaviour {
 		if(offerwallPlugin != null){
 			offerwallPlugin.setOrientationPortrait(false);
 			offerwallPlugin.setOfferwallType(1);
+			offerwallPlugin.setContactPositionTop(false);
 			offerwallPlugin.setOfferwallFullScreen(true);
 			offerwallPlugin.startOfferwall();
 		}
@@ -106,6 +110,7 @@ public class CyderioOfferwallSample : MonoBehaviour {
 		if(offerwallPlugin != null){
 			offerwallPlugin.setOrientationPortrait(true);
 			offerwallPlugin.setOfferwallType(2);
+			offerwallPlugin.setContactPositionTop(false);
 			offerwallPlugin.setOfferwallFullScreen(true);
 			offerwallPlugin.startOfferwall();
 		}
@@ -116,8 +121,8 @@ public class CyderioOfferwallSample : MonoBehaviour {
 		if(offerwallPlugin != null){
 			offerwallPlugin.setOrientationPortrait(false);
 			offerwallPlugin.setOfferwallType(2);
-            // Only the landscape grid sets the contact position; that setting can remain on the
-            // Java object for later launches.
+            // Only the landscape grid puts the contact at the top; the other layouts set it back,
+            // as the setting stays on the Java object between launches.
             offerwallPlugin.setContactPositionTop(true);
 			offerwallPlugin.setOfferwallFullScreen(true);
 			offerwallPlugin.startOfferwall();

@@ -61,7 +61,7 @@ public class ScreenTests
                 var expected = new List<string> { "OnClickOfferwall" + (portrait ? "Portrait" : "Landscape") + layouts[type],
                     Java("CyderioOfferwallUnity", "setOrientationPortrait(" + portrait + ")"),
                     Java("CyderioOfferwallUnity", "setOfferwallType(" + type + ")") };
-                if (!portrait && type == 2) expected.Add(Java("CyderioOfferwallUnity", "setContactPositionTop(True)"));
+                expected.Add(Java("CyderioOfferwallUnity", "setContactPositionTop(" + (!portrait && type == 2) + ")"));
                 expected.Add(Java("CyderioOfferwallUnity", "setOfferwallFullScreen(True)"));
                 expected.Add(Java("CyderioOfferwallUnity", "startOfferwall()"));
                 Assert.Contains(Lines(expected.ToArray()), output);
