@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -58,13 +57,12 @@ public class ScreenTests
         {
             foreach (bool portrait in new[] { true, false })
             {
-                var expected = new List<string> { "OnClickOfferwall" + (portrait ? "Portrait" : "Landscape") + layouts[type],
+                Assert.Contains(Lines("OnClickOfferwall" + (portrait ? "Portrait" : "Landscape") + layouts[type],
                     Java("CyderioOfferwallUnity", "setOrientationPortrait(" + portrait + ")"),
-                    Java("CyderioOfferwallUnity", "setOfferwallType(" + type + ")") };
-                expected.Add(Java("CyderioOfferwallUnity", "setContactPositionTop(" + (!portrait && type == 2) + ")"));
-                expected.Add(Java("CyderioOfferwallUnity", "setOfferwallFullScreen(True)"));
-                expected.Add(Java("CyderioOfferwallUnity", "startOfferwall()"));
-                Assert.Contains(Lines(expected.ToArray()), output);
+                    Java("CyderioOfferwallUnity", "setOfferwallType(" + type + ")"),
+                    Java("CyderioOfferwallUnity", "setContactPositionTop(" + (!portrait && type == 2) + ")"),
+                    Java("CyderioOfferwallUnity", "setOfferwallFullScreen(True)"),
+                    Java("CyderioOfferwallUnity", "startOfferwall()")), output);
             }
         }
         Assert.Contains(Lines("CyderioOfferwallCallback.onOfferwallLoadComplete", "OnSuccessOfferwallLoaded"), output);
