@@ -103,7 +103,7 @@ namespace Cyderio.Offerwall
 		/// The base name must match the Java interface exactly; a mismatch means no callback is
 		/// ever delivered here.
 		/// </summary>
-		internal CyderioOfferwallEventCallbackListener (CyderioOfferwallCallback listener) : base( "com.cyderio.offerwall.unity.CyderioOfferwallUnityListener" ) { 
+		internal CyderioOfferwallEventCallbackListener (CyderioOfferwallCallback listener) : base( CYDERIO_OFFERWALL_CALLBACK_NAME ) { 
 			this.listener = listener;
 		}
 		

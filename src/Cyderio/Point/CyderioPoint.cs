@@ -83,7 +83,7 @@ namespace Cyderio.Point
 		/// This listener uses a different Java package from the offerwall listener; the name must
 		/// match the Java interface exactly.
 		/// </summary>
-		internal CyderioPointEventCallbackListener (CyderioPointCallback listener) : base( "com.cyderio.offerwall.utils.loader.CyderioOfferwallPointListener" ) { 
+		internal CyderioPointEventCallbackListener (CyderioPointCallback listener) : base( CYDERIO_OFFERWALL_POINT_CALLBACK_NAME ) { 
 			this.listener = listener;
 		}
 		
