@@ -18,9 +18,9 @@ namespace Cyderio.Offerwall
 		public event Action OnOfferwallLoadError = ()=>{};
 		public event Action OnOfferwallClosed = ()=>{};
 
-		public CyderioOfferwall(string p, string u){
-			this.pubKey = p;
-			this.userId = u;
+		public CyderioOfferwall(string pubKey, string userId){
+			this.pubKey = pubKey;
+			this.userId = userId;
 
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");

@@ -18,9 +18,9 @@ namespace Cyderio.Point
 		public event Action<int> OnResultPoint = (point)=> {};
 		public event Action<string> OnErrorResultPoint = (message)=> {};
 		
-		public CyderioPoint(string p, string u){
-			this.pubKey = p;
-			this.userId = u;
+		public CyderioPoint(string pubKey, string userId){
+			this.pubKey = pubKey;
+			this.userId = userId;
 
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");

@@ -21,9 +21,9 @@ namespace Cyderio.AD.Banner
         /// </summary>
         public event Action AdNotFound = () => { };
 
-        public CyderioAdBanner(string p, string u) {
-            pubKey = p;
-            userId = u;
+        public CyderioAdBanner(string pubKey, string userId) {
+            this.pubKey = pubKey;
+            this.userId = userId;
             // The Java object gets Unity's current activity and a proxy that routes Java callbacks
             // back to this instance. init then receives the keys before any other call.
             AndroidJavaClass pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
