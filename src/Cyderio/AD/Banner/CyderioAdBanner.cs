@@ -26,8 +26,8 @@ namespace Cyderio.AD.Banner
             this.userId = userId;
             // The Java object gets Unity's current activity and a proxy that routes Java callbacks
             // back to this instance. init then receives the keys before any other call.
-            AndroidJavaClass pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = pluginClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             androidObject = new AndroidJavaObject("com.cyderio.offerwall.unity.CyderioOfferwallUnityAdBanner", new object[] { activity, new CyderioAdBannerEventCallbackListener(this) });
             if (androidObject != null) {
                 androidObject.Call("init", new object[] { pubKey, userId });

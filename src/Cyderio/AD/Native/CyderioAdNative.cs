@@ -21,8 +21,8 @@ namespace Cyderio.AD.Native
         {
             this.pubKey = pubKey;
             this.userId = userId;
-            AndroidJavaClass pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = pluginClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             androidObject = new AndroidJavaObject("com.cyderio.offerwall.unity.CyderioOfferwallUnityAdNative", new object[] { activity, new CyderioAdNativeCallbackListener(this) });
             if (androidObject != null)
             {

@@ -27,8 +27,8 @@ namespace Cyderio.AD.Popup
         {
             this.pubKey = pubKey;
             this.userId = userId;
-            AndroidJavaClass pluginClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject activity = pluginClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             // The proxy routes Java callbacks back to this instance; init must run before the
             // popups are started.
             androidObject = new AndroidJavaObject("com.cyderio.offerwall.unity.CyderioOfferwallUnityAdPopup", new object[] { activity, new CyderioAdPopupEventCallbackListener(this) });
