@@ -23,9 +23,9 @@ public class TweenProxy
     }
 
     [MoonSharpHidden]
-    public TweenProxy(Tween p)
+    public TweenProxy(Tween t)
     {
-        _tween = p;
+        _tween = t;
     }
 
     [MoonSharpHidden]
